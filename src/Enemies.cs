@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Enemy that only inherits BasicAi behaviour.
+/// </summary>
+public class Enemies : BasicAi
+{
+
+}
