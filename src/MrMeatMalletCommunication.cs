@@ -114,7 +114,8 @@ public class MrMeatMalletCommunication : NPCCommunication
 
     public void CloseUpgrade()
     {
-
+        if (upgradePanel.activeInHierarchy)
+            SetActiveUpgrade();
     }
 
     /// <summary>
