@@ -14,6 +14,7 @@ public static class Program
 {
     static string scene = "";
     static HashSet<FloatingText> popups = new HashSet<FloatingText>();
+    static HashSet<Stats> fallen = new HashSet<Stats>();
 
     public static void Main()
     {
@@ -105,6 +106,10 @@ public static class Program
             {
                 Text number = popup.animator.GetComponent<Text>();
                 Console.WriteLine("Hit for " + number.text + " at " + (Vector2)popup.transform.position + (number.color == new Color(0.56f, 0.0863f, 0.1765f, 1f) ? "" : ", blocked"));
+            }
+            foreach (Stats stats in UnityEngine.Object.FindObjectsOfType<Stats>().Where(s => s.dead && fallen.Add(s)))
+            {
+                Console.WriteLine(stats.name + " falls; golds: " + UnityEngine.Object.FindObjectOfType<SaveSystem>().golds);
             }
         }
     }

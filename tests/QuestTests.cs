@@ -82,7 +82,7 @@ public class QuestTests : EngineTest
     }
 
     [Fact]
-    public void Quest3_1EndsWhenAllEnemiesOrTheKingAreGone()
+    public void Quest3_1EndsWhenAllEnemiesTheKingOrTheHeroAreGone()
     {
         SaveSystem save = Scenes.SaveSystem();
         Scenes.Hero(0, 0);
@@ -98,6 +98,14 @@ public class QuestTests : EngineTest
         Quest<Quest_3_1>();
         Engine.Run(1);
         Assert.True(save.levels[7] && save.levelCompleted[4] && !save.levels[6]);
+        Restart();
+        Scenes.SaveSystem();
+        Scenes.Enemy(30, 0);
+        Npc<KingCommunication>(5);
+        Object.Destroy(Scenes.Hero(0, 0).gameObject);
+        var quest = Quest<Quest_3_1>();
+        Engine.Run(1);
+        Assert.StartsWith("You have been killed", quest.endGameText.text);
     }
 
     [Fact]

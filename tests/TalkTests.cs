@@ -100,6 +100,28 @@ public class TalkTests : EngineTest
     }
 
     [Fact]
+    public void AlchemistSendsTheHeroAwayAfterNevermind()
+    {
+        Scenes.Hero(0, 0);
+        var alchemist = Npc<AlchemistCommunication>(.5f);
+        Quest<Quest>();
+        Engine.Step();
+        Press(KeyCode.E);
+        alchemist.ExecuteFirstDelegate();
+        Engine.Run(2.52f);
+        Press(KeyCode.E);
+        alchemist.ExecuteFirstDelegate();
+        Engine.Run(2.52f);
+        Press(KeyCode.E);
+        alchemist.ExecuteSecondDelegate();
+        Assert.Equal("Fine", alchemist.firstOptionText.text);
+        Engine.Run(3.52f);
+        Press(KeyCode.E);
+        alchemist.ExecuteFirstDelegate();
+        Assert.StartsWith("Whatever", Object.FindObjectOfType<PlayerCanvas>().myText.text);
+    }
+
+    [Fact]
     public void MeatMalletTalkRepeatsOhISeeAndHisUpgradePanelLocksMovementUntilClosed()
     {
         Player hero = Scenes.Hero(0, 0);

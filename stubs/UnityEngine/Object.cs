@@ -63,8 +63,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target)
         {
-            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            go.transform.SetParent(null, true);
+            GameObject go = target as GameObject ?? (target as Component).gameObject;
             go.kept = true;
         }
 
