@@ -78,7 +78,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Copies the original's GameObject tree; references inside the tree point at the copies.
+        /// Copies the original's GameObject tree with the public fields and properties of its
+        /// components; references inside the tree point at the copies.
         /// </summary>
         public static T Instantiate<T>(T original) where T : Object
         {
@@ -89,10 +90,14 @@ namespace UnityEngine
             {
                 for (Type type = pair.Key.GetType(); type != typeof(Component); type = type.BaseType)
                 {
-                    foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    const BindingFlags serialized = BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly;
+                    foreach (FieldInfo field in type.GetFields(serialized))
                     {
-                        object value = field.GetValue(pair.Key);
-                        field.SetValue(pair.Value, value is Object o && copies.ContainsKey(o) ? copies[o] : value);
+                        field.SetValue(pair.Value, Copied(field.GetValue(pair.Key), copies));
+                    }
+                    foreach (PropertyInfo property in type.GetProperties(serialized).Where(p => p.SetMethod?.IsPublic == true))
+                    {
+                        property.SetValue(pair.Value, Copied(property.GetValue(pair.Key), copies));
                     }
                 }
             }
@@ -101,6 +106,11 @@ namespace UnityEngine
                 Engine.Wake(component);
             }
             return (T)copies[original];
+        }
+
+        static object Copied(object value, Dictionary<Object, Object> copies)
+        {
+            return value is Object o && copies.ContainsKey(o) ? copies[o] : value;
         }
 
         static GameObject CopyTree(GameObject source, Transform parent, Dictionary<Object, Object> copies)
