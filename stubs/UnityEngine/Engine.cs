@@ -79,7 +79,7 @@ namespace UnityEngine
         /// </summary>
         public static void Clear()
         {
-            foreach (Component component in components.ToList())
+            foreach (Component component in Live())
             {
                 DestroyNow(component.gameObject);
             }

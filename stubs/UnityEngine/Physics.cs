@@ -116,6 +116,7 @@ namespace UnityEngine
                 {
                     Collider2D a = colliders[i], b = colliders[j];
                     Rigidbody2D bodyA = a.attachedRigidbody, bodyB = b.attachedRigidbody;
+                    // Also true when neither has a body: two static colliders never touch.
                     bool sameBody = bodyA == bodyB;
                     if (!sameBody && ((Vector2)(a.transform.position - b.transform.position)).magnitude <= a.radius + b.radius)
                     {
