@@ -27,6 +27,7 @@ public class CountessChopStick : NPCCommunication
         secondOptionText.text = "Not telling";
         myFirstDelegate = Im;
         mySecondDelegate = NotTelling;
+        options = 2;
     }
 
     public void Im()
@@ -42,7 +43,9 @@ public class CountessChopStick : NPCCommunication
 
     public void NotTelling()
     {
-
+        ClosingBubble();
+        FindObjectOfType<PlayerCanvas>().PlayerSpeak("Not telling", 2f);
+        Invoke("StopSpeaking", 2f);
     }
 
     public void JoinCountess()

@@ -179,17 +179,28 @@ public class TalkTests : EngineTest
     }
 
     [Fact]
-    public void CountessJoinsFiveSecondsAfterTheHeroNamesHimself()
+    public void CountessAsksAgainAfterNotTellingAndJoinsFiveSecondsAfterTheHeroNamesHimself()
     {
         SaveSystem save = Scenes.SaveSystem();
-        Scenes.Hero(0, 0);
+        Player hero = Scenes.Hero(0, 0);
         Npc<SirButterKnifeCommunication>(10);
         var countess = Npc<CountessChopStick>(.5f, c => c.level_3_2 = true);
-        Quest<Quest_3_2>();
+        var quest = Quest<Quest_3_2>();
         Engine.Step();
         Press(KeyCode.E);
         countess.ExecuteFirstDelegate();
         Engine.Run(3.02f);
+        Assert.Equal((true, true), (countess.firstChoice.activeSelf, countess.secondChoice.activeSelf));
+        countess.ExecuteSecondDelegate();
+        Assert.Equal("Not telling", Object.FindObjectOfType<PlayerCanvas>().myText.text);
+        Assert.False(countess.textBubble.activeSelf);
+        Engine.Run(2.02f);
+        Assert.True(hero.movementAllowed);
+        Assert.False(quest.levelDone);
+        Press(KeyCode.E);
+        Assert.True(countess.textBubble.activeSelf);
+        Assert.EndsWith("I asked first!", countess.myText.text);
+        Assert.Equal((true, true), (countess.firstChoice.activeSelf, countess.secondChoice.activeSelf));
         Assert.Equal("I'm Sir PastryFork", countess.firstOptionText.text);
         countess.ExecuteFirstDelegate();
         Engine.Run(4.9f);
