@@ -168,9 +168,14 @@ public class KnightAi : MonoBehaviour
                     walking = true;
                 }
 
+                // Walking back, it stops within 0.1 of its post.
                 if (direction.magnitude > 0.1f)
                 {
                     myRb.velocity = normalizedDirection * speed;
+                }
+                else
+                {
+                    myRb.velocity = Vector2.zero;
                 }
             }
         }

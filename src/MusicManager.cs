@@ -10,6 +10,11 @@ public class MusicManager : MonoBehaviour {
     private void Awake()
     {
         myAudioSource = GetComponent<AudioSource>();
+        // A copy in a scene that loads again destroys itself, so only the first one plays on.
+        if (FindObjectsOfType<MusicManager>().Length > 1)
+        {
+            Destroy(gameObject);
+        }
     }
 
     void Start ()

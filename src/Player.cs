@@ -148,6 +148,7 @@ public class Player : Stats
         {
             if (currentQuest && currentQuest.levelDone)
             {
+                StopMoment();
                 return;
             }
 

@@ -38,7 +38,12 @@ public class PlayerCanvas : MonoBehaviour
     public void SetUnActive()
     {
         myBubble.SetActive(false);
-        // Hiding speech always gives movement back, ending the freeze set by StartDiscussion.
-        FindObjectOfType<Player>().movementAllowed = true;
+        // Hiding speech gives a living player movement back, ending the freeze set by
+        // StartDiscussion.
+        Player hero = FindObjectOfType<Player>();
+        if (hero)
+        {
+            hero.movementAllowed = true;
+        }
     }
 }

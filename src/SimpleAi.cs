@@ -44,9 +44,10 @@ public class SimpleAi : MonoBehaviour {
 
     void FixedUpdate() {
         if (currentTarget) {
-            // Runs in FixedUpdate because it sets Rigidbody2D velocity; with no target the last
-            // velocity stays.
+            // Runs in FixedUpdate because it sets Rigidbody2D velocity; with no target it stops.
             myRB.velocity = CheckForPathTarget(currentTarget.transform) * speed;
+        } else {
+            myRB.velocity = Vector2.zero;
         }
     }
 
@@ -102,6 +103,8 @@ public class SimpleAi : MonoBehaviour {
                         }
                         targets.Remove(targets[i]);
                     }
+                } else {
+                    targets.RemoveAt(i);
                 }
             }
         }

@@ -79,7 +79,7 @@ public class AiTests : EngineTest
     }
 
     [Fact]
-    public void SimpleAiTargetsOtherSidesMovesWhileItsCastsAreClearAndDropsFarTargets()
+    public void SimpleAiTargetsOtherSidesMovesWhileItsCastsAreClearAndDropsFarAndDestroyedTargets()
     {
         Stats unit = Villager(0, 0);
         GameObject sensor = Scenes.Create("Sensor", 0, 0, unit.transform);
@@ -94,7 +94,8 @@ public class AiTests : EngineTest
             a.rightEnd = Scenes.Create("RightEnd", 0, -.3f, sensor.transform).transform;
         });
         Stats foe = Villager(2.5f, 0, true, 1);
-        foreach (Stats target in new[] { Villager(-2.5f, 0), foe })
+        Stats other = Villager(1, 20, true, 1);
+        foreach (Stats target in new[] { Villager(-2.5f, 0), foe, other })
         {
             GameObject hitbox = Scenes.Create("Hitbox", 0, 0, target.transform);
             hitbox.tag = "Targetable";
@@ -115,5 +116,13 @@ public class AiTests : EngineTest
         Engine.Run(.6f);
         Assert.Empty(ai.targets);
         Assert.Null(ai.currentTarget);
+        foe.transform.position = new Vector3(2.5f, 0, 0);
+        Engine.Run(.1f);
+        other.transform.position = new Vector3(1, -2, 0);
+        Engine.Run(.1f);
+        Object.Destroy(foe.gameObject);
+        Engine.Run(.6f);
+        Assert.Same(other.gameObject, Assert.Single(ai.targets));
+        Assert.Same(other.gameObject, ai.currentTarget);
     }
 }

@@ -136,7 +136,7 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
-    public void MusicTakesTheSavedVolumeOnItsFirstFrameAndStays()
+    public void MusicTakesTheSavedVolumeOnItsFirstFrameAndStaysTheOnlyOneWhenItsSceneLoadsAgain()
     {
         Scenes.SaveSystem().volume = .75f;
         Engine.Step();
@@ -148,6 +148,9 @@ public class MenuTests : EngineTest
         Assert.Equal(.75f, music.volume);
         Engine.Run(2.1f);
         Assert.Same(music, Object.FindObjectOfType<AudioSource>());
+        SceneManager.LoadScene(Scenes.Splash);
+        Engine.Run(.04f);
+        Assert.Same(music, Assert.Single(Object.FindObjectsOfType<AudioSource>()));
     }
 
     [Fact]
