@@ -135,13 +135,13 @@ public class SimpleAi : MonoBehaviour {
     /// hits the target itself, so the whole width can pass.
     /// </summary>
     public Vector2 CheckForPathTarget(Transform targetPosition) {
-        Vector2 myPos = (Vector2)transform.parent.transform.position;
-        Vector2 leftEndPos = (Vector2)leftEnd.transform.position;
-        Vector2 rightEndPos = (Vector2)rightEnd.transform.position;
-        Vector2 targetPos = (Vector2)targetPosition.position;
-        RaycastHit2D hit = Physics2D.Linecast(myPos, targetPos, castMask);
-        RaycastHit2D hit2 = Physics2D.Linecast(leftEndPos, targetPos, castMask);
-        RaycastHit2D hit3 = Physics2D.Linecast(rightEndPos, targetPos, castMask);
+        Vector2 myPos = transform.parent.transform.position;
+        Vector2 leftEndPos = leftEnd.transform.position;
+        Vector2 rightEndPos = rightEnd.transform.position;
+        Vector2 targetPos = targetPosition.position;
+        RaycastHit2D hitMid = Physics2D.Linecast(myPos, targetPos, castMask);
+        RaycastHit2D hitLeft = Physics2D.Linecast(leftEndPos, targetPos, castMask);
+        RaycastHit2D hitRight = Physics2D.Linecast(rightEndPos, targetPos, castMask);
         bool hitTargetMid = false;
         bool hitTargetRight = false;
         bool hitTargetLeft = false;
@@ -151,17 +151,8 @@ public class SimpleAi : MonoBehaviour {
         Debug.DrawLine(rightEndPos, targetPos, Color.red, 1);
 
         // A cast that hits nothing counts as clear.
-        if (hit) {
-            if (hit.transform == targetPosition) {
-                hitTargetLeft = true;
-            } else {
-                hitTargetLeft = false;
-            }
-        } else {
-            hitTargetLeft = true;
-        }
-        if (hit2) {
-            if (hit2.transform == targetPosition) {
+        if (hitMid) {
+            if (hitMid.transform == targetPosition) {
                 hitTargetMid = true;
             } else {
                 hitTargetMid = false;
@@ -169,8 +160,17 @@ public class SimpleAi : MonoBehaviour {
         } else {
             hitTargetMid = true;
         }
-        if (hit3) {
-            if (hit3.transform == targetPosition) {
+        if (hitLeft) {
+            if (hitLeft.transform == targetPosition) {
+                hitTargetLeft = true;
+            } else {
+                hitTargetLeft = false;
+            }
+        } else {
+            hitTargetLeft = true;
+        }
+        if (hitRight) {
+            if (hitRight.transform == targetPosition) {
                 hitTargetRight = true;
             } else {
                 hitTargetRight = false;
@@ -197,16 +197,15 @@ public class SimpleAi : MonoBehaviour {
     /// A single cast from the body; any hit on castMask blocks movement, even the target.
     /// </summary>
     public Vector2 CheckForPath(Vector2 targetPosition) {
-        Vector2 myPos = (Vector2)transform.parent.transform.position;
-        Vector2 targetPos = targetPosition;
-        RaycastHit2D hit = Physics2D.Linecast(myPos, targetPos, castMask);
+        Vector2 myPos = transform.parent.transform.position;
+        RaycastHit2D hit = Physics2D.Linecast(myPos, targetPosition, castMask);
 
-        Debug.DrawLine(myPos, targetPos, Color.red, 1);
+        Debug.DrawLine(myPos, targetPosition, Color.red, 1);
 
         if (hit) {
             return Vector2.zero;
         }
-        return (targetPos - myPos).normalized;
+        return (targetPosition - myPos).normalized;
     }
 
     enum states {
