@@ -12,22 +12,13 @@ public class CameraMenuFollow : MonoBehaviour {
     /// </summary>
     private void Update()
     {
-        float mousePositionX;
-        Vector2 mousePositionV;
+        Vector2 mouseWorldPosition = Camera.main.ScreenToWorldPoint(new Vector2(Input.mousePosition.x, Input.mousePosition.y));
 
-
-        mousePositionX = Input.mousePosition.x;
-        Vector3 cameraV3 = new Vector2(mousePositionX, Input.mousePosition.y);
-        Vector3 cameraV3_to_worldV3 = Camera.main.ScreenToWorldPoint(cameraV3);
-
-
-        mousePositionV = cameraV3_to_worldV3;
-
-        if (mousePositionV.x < Camera.main.ScreenToWorldPoint(new Vector3(50, 0, Camera.main.nearClipPlane)).x)
+        if (mouseWorldPosition.x < Camera.main.ScreenToWorldPoint(new Vector3(50, 0, Camera.main.nearClipPlane)).x)
         {
             displacement.x = -1;
         }
-        else if (mousePositionV.x > Camera.main.ScreenToWorldPoint(new Vector3(Screen.width - 50, 0, Camera.main.nearClipPlane)).x)
+        else if (mouseWorldPosition.x > Camera.main.ScreenToWorldPoint(new Vector3(Screen.width - 50, 0, Camera.main.nearClipPlane)).x)
         {
             displacement.x = 1;
         }
@@ -35,11 +26,11 @@ public class CameraMenuFollow : MonoBehaviour {
         {
             displacement.x = 0;
         }
-        if (mousePositionV.y < Camera.main.ScreenToWorldPoint(new Vector3(0, 50, Camera.main.nearClipPlane)).y)
+        if (mouseWorldPosition.y < Camera.main.ScreenToWorldPoint(new Vector3(0, 50, Camera.main.nearClipPlane)).y)
         {
             displacement.y = -1;
         }
-        else if (mousePositionV.y > Camera.main.ScreenToWorldPoint(new Vector3(0, Screen.height - 50, Camera.main.nearClipPlane)).y)
+        else if (mouseWorldPosition.y > Camera.main.ScreenToWorldPoint(new Vector3(0, Screen.height - 50, Camera.main.nearClipPlane)).y)
         {
             displacement.y = 1;
         }
