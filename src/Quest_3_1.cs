@@ -5,8 +5,8 @@ public class Quest_3_1 : Quest {
     Player player;
     float completionStamp;
     public float completionRate;
-    Slime[] enemies1;
-    Enemies[] enemies2;
+    Slime[] slimes;
+    Enemies[] enemies;
 
     void Start() {
         king = FindObjectOfType<KingCommunication>();
@@ -16,11 +16,8 @@ public class Quest_3_1 : Quest {
 
     void Update() {
         if (completionStamp < Time.time) {
-            // The empty arrays are replaced at once by the searches below.
-            enemies1 = new Slime[0];
-            enemies2 = new Enemies[0];
-            enemies1 = FindObjectsOfType<Slime>();
-            enemies2 = FindObjectsOfType<Enemies>();
+            slimes = FindObjectsOfType<Slime>();
+            enemies = FindObjectsOfType<Enemies>();
             completionStamp = Time.time + completionRate;
             if (player == null && levelDone == false) {
                 levelDone = true;
@@ -32,7 +29,7 @@ public class Quest_3_1 : Quest {
             }
             // Both enemy types must be gone; player and king deaths are checked first and take
             // priority.
-            if (enemies1.Length == 0 && enemies2.Length == 0 && levelDone == false) {
+            if (slimes.Length == 0 && enemies.Length == 0 && levelDone == false) {
                 levelDone = true;
                 Invoke("EnemiesDefeated", .5f);
             }
