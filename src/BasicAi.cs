@@ -134,10 +134,10 @@ public class BasicAi : MonoBehaviour {
             }
             else
             {
-                Vector2 direction2 = new Vector2(waypoint.x - transform.position.x, waypoint.y - transform.position.y);
+                Vector2 toWaypoint = new Vector2(waypoint.x - transform.position.x, waypoint.y - transform.position.y);
                 // Within 0.6 of the waypoint a new one is picked; this frame keeps the previous
                 // velocity.
-                if (direction2.magnitude < 0.6f)
+                if (toWaypoint.magnitude < 0.6f)
                 {
                     if (goal)
                     {

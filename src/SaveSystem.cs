@@ -44,20 +44,20 @@ public class SaveSystem : MonoBehaviour {
 
     public void Load() {
         if (File.Exists(Application.persistentDataPath + "/playerInfo.dat")) {
-            PlayerData plaD = null;
+            PlayerData loadedData = null;
             // Unreadable JSON throws ArgumentException; it is swallowed so the current in-memory
             // values stay.
             try {
-                plaD = JsonUtility.FromJson<PlayerData>(File.ReadAllText(Application.persistentDataPath + "/playerInfo.dat"));
+                loadedData = JsonUtility.FromJson<PlayerData>(File.ReadAllText(Application.persistentDataPath + "/playerInfo.dat"));
             } catch (System.ArgumentException) {
             }
 
-            if (plaD != null) {
-                levels = plaD.levels;
-                levelCompleted = plaD.levelCompleted;
-                golds = plaD.golds;
-                volume = plaD.volume;
-                cameraConstantFollow = plaD.constantCameraFollow;
+            if (loadedData != null) {
+                levels = loadedData.levels;
+                levelCompleted = loadedData.levelCompleted;
+                golds = loadedData.golds;
+                volume = loadedData.volume;
+                cameraConstantFollow = loadedData.constantCameraFollow;
             }
         }
 

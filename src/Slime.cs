@@ -129,10 +129,10 @@ public class Slime : Stats
             }
             else
             {
-                Vector2 estanciaAGo = new Vector2(waypoint.x - transform.position.x, waypoint.y - transform.position.y);
+                Vector2 toWaypoint = new Vector2(waypoint.x - transform.position.x, waypoint.y - transform.position.y);
                 // Within 0.6 of the waypoint a new one is picked; that frame the velocity is left
                 // as it was.
-                if(estanciaAGo.magnitude < 0.6f)
+                if(toWaypoint.magnitude < 0.6f)
                 {
                     if (goal)
                     {

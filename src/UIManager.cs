@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class UIManager : MonoBehaviour {
     Player player;
-    SaveSystem saveStystem;
+    SaveSystem saveSystem;
     public GameObject escPanel;
     public Slider healthSlider;
     public Slider staminaSlider;
@@ -12,7 +12,7 @@ public class UIManager : MonoBehaviour {
     public Text goldText;
 
     void Start() {
-        saveStystem = FindObjectOfType<SaveSystem>();
+        saveSystem = FindObjectOfType<SaveSystem>();
         player = FindObjectOfType<Player>();
         escPanel.SetActive(false);
         // Slider ranges are set once, so later changes to max health or stamina are not shown.
@@ -27,7 +27,7 @@ public class UIManager : MonoBehaviour {
             staminaSlider.value = player.stamina;
             healthText.text = player.health + "/" + player.maxHealth;
             staminaText.text = player.stamina + "/" + player.maxStamina;
-            goldText.text = "Golds :" + saveStystem.golds;
+            goldText.text = "Golds :" + saveSystem.golds;
         }
 
         if (Input.GetKeyDown(KeyCode.Escape)) {
